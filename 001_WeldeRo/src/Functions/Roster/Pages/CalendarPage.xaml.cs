@@ -1,0 +1,19 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+using WeldeRo.Functions.Roster.Models;
+using WeldeRo.Services.Essentials;
+
+
+namespace WeldeRo.Functions.Roster.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CalendarPage : BaseContentPage
+    {
+        public CalendarPage()
+        {
+            // Must run first; named elements such as DateCard exist only afterwards.
+            InitializeComponent();
+        }
+    }
+}
