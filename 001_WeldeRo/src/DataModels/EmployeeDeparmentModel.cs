@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 
 namespace WeldeRo.DataModels
 {
@@ -79,6 +80,11 @@ namespace WeldeRo.DataModels
         {
             // With no subscribers the event is null and nothing is raised.
             PropertyChanged?.Invoke(this, eventArgs);
+        }
+
+        protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
         }
 
         private string name;

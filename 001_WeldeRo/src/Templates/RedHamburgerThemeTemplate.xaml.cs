@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using WeldeRo.DashBoard;
-using WeldeRo.ViewModels;
 using MvvmHelpers.Commands;
 using Xamarin.Forms;
 

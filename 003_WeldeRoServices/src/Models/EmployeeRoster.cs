@@ -6,16 +6,16 @@ namespace WeldeRo.Services.Models
     /// <summary>
     /// Roster row as returned by the API; the fields typed object take whatever JSON shape arrives.
     /// </summary>
-    public class EmployeeRosterData
+    public class EmployeeRoster
     {
         public int employeeId { get; set; }
-        public int rosterid { get; set; }
-        public string name { get; set; }
+        public int RosterId { get; set; }
+        public string Name { get; set; }
         public string email { get; set; }
-        public string department { get; set; }
+        public string Department { get; set; }
         public object reportingManeger { get; set; }
-        public DateTime date { get; set; }
-        public string cabrequired { get; set; }
+        public DateTime Date { get; set; }
+        public string CabRequired { get; set; }
         public object breakfast { get; set; }
         public object lunch { get; set; }
         public object lunchPreference { get; set; }

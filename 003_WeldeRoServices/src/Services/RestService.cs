@@ -18,7 +18,8 @@ namespace WeldeRo.Services.Services
     public class RestService : IRestService
     {
         HttpClient _client;
-        private string baseUrl = "https://roster-api.example/api/";
+        // The environment variable WELDERO_API_URL points the app at another server.
+        private string baseUrl = Environment.GetEnvironmentVariable("WELDERO_API_URL") ?? "https://roster-api.example/api/";
 
         public RestService()
         {

@@ -1,9 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using WeldeRo.DashBoard.Help;
-using WeldeRo.Attendance;
-using WeldeRo.Roster;
-using WeldeRo.Video;
 using WeldeRo.Common;
 namespace WeldeRo.DashBoard.Home
 {

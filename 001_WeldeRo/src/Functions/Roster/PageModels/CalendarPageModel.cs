@@ -463,7 +463,7 @@ namespace WeldeRo.Functions.Roster.PageModels
                 // Next month's cells are the ones after the current month's block in AllDates.
                 // This depends on AllDates keeping DatesData followed by NextMonthDatesData in the
                 // same counts.
-                DisplayDates = new ObservableCollection<Services.Models.DatesItem>(AllDates.Skip(DatesData.Count).Take(NextMonthDatesData.Count));
+                DisplayDates = new ObservableCollection<DatesItem>(AllDates.Skip(DatesData.Count).Take(NextMonthDatesData.Count));
             }
         }
 
@@ -476,7 +476,7 @@ namespace WeldeRo.Functions.Roster.PageModels
             using (var loader = UserDialogs.Instance.Loading())
             {
                 LoadMonthName(DateTime.Now.Month);
-                DisplayDates = new ObservableCollection<Services.Models.DatesItem>(AllDates.Take(DatesData.Count));
+                DisplayDates = new ObservableCollection<DatesItem>(AllDates.Take(DatesData.Count));
 
             }
         }
@@ -515,7 +515,7 @@ namespace WeldeRo.Functions.Roster.PageModels
                 {
                     // Starts on the current month, matching the left arrow's disabled colour set
                     // by ArrowBranding.
-                    DisplayDates = new ObservableCollection<Services.Models.DatesItem>(AllDates.Take(DatesData.Count));
+                    DisplayDates = new ObservableCollection<DatesItem>(AllDates.Take(DatesData.Count));
                     IsAnyDateSelected = AllDates.Any(s => s.IsRosterDateSelected);
                     IsCabRequired = AllDates.Any(s => s.IsRosterDateSelected) ? IsCabRequired : false;
                 }

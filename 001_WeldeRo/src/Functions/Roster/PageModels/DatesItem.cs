@@ -1,12 +1,6 @@
 using System.ComponentModel;
 using FreshMvvm;
-using WeldeRo.Helpers;
-using WeldeRo.Models;
-using WeldeRo.Modules;
-using WeldeRo.Popups.ActivityViewer.PageModels;
-using WeldeRo.Popups.Roster.PageModels;
 using Newtonsoft.Json;
-using static WeldeRo.Helpers.Enums;
 
 namespace WeldeRo.Functions.Roster.PageModels
 {

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using Acr.UserDialogs;
 using WeldeRo.Common.Utilities;
 using WeldeRo.Functions.BaseFunctions;
-using WeldeRo.Interfaces;
 using WeldeRo.Managers.Interfaces;
 using WeldeRo.Resources;
 using WeldeRo.Services.Services.Utility;

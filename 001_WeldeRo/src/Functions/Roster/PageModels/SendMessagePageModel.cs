@@ -509,8 +509,8 @@ namespace WeldeRo.Functions.Roster.PageModels
             item.Tags = tags;
             //Identifying to which platform need to send the notification.
             item.Platform = new List<MobilePlatform>();
-            item.Platform?.Add(MobilePlatform.IOs);
-            item.Platform?.Add(MobilePlatform.Android);
+            item.Platform?.Add(MobilePlatform.apns);
+            item.Platform?.Add(MobilePlatform.fcm);
             item.Content = Message;
             return item;
         }

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using WeldeRo.Functions.Pay.PageModels;
 using PropertyChanged;
 
 namespace WeldeRo.Functions.Roster.PageModels

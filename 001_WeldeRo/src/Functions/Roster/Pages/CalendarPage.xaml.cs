@@ -1,8 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using WeldeRo.Functions.Roster.Models;
-using WeldeRo.Services.Essentials;
 
 
 namespace WeldeRo.Functions.Roster.Pages

@@ -1,0 +1,32 @@
+using System.Text.RegularExpressions;
+using Xamarin.Forms;
+
+namespace WeldeRo.Common.Utilities
+{
+    /// <summary>
+    /// Fixed values of the app: support contacts, formats, cache keys and the test account.
+    /// </summary>
+    public static class Constants
+    {
+        public const string BackgroundImageSource = "BG_Image";
+        public const string ContactMailid = "support@weldero.example";
+        public const string ContactPhoneNo = "+61 2 5550 1234";
+        public const string ContactSubjectSupport = "WeldeRo Support";
+        public const string DateFormat_MM_DD_YYYY = "MM/dd/yyyy";
+        public const string DisplayNameKey = "displayName";
+        public const string EndPointGetAllEmployee = "Employee/GetAllEmployees";
+        public const string NavigateToLoginScreen = "NavigateToLoginScreen";
+        public const string NotificationNote = "Special characters are removed from the message.";
+        public const string TestMailId = "test.user@weldero.example";
+        public const string TestPassword = "Roster@2026";
+        public const string TestUserName = "Test User";
+
+        public static readonly Color DisabledColor = Color.LightGray;
+        public static readonly Color MainThemeColor = Color.FromHex("#007ACF");
+
+        public static bool IsValidEmail(string email)
+        {
+            return Regex.IsMatch(email, @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace WeldeRo.Functions.Roster.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ErrorPage : ContentPage
+    {
+        public ErrorPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

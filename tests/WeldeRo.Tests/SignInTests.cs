@@ -1,0 +1,165 @@
+using System.Linq;
+using WeldeRo.Common.Utilities;
+using WeldeRo.DashBoard;
+using WeldeRo.DashBoard.Home;
+using WeldeRo.Functions.Roster.PageModels;
+using WeldeRo.Functions.Roster.Pages;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xunit;
+
+namespace WeldeRo.Tests
+{
+    /// <summary>
+    /// Jobs 1 to 4: the start, both ways of signing in, and Home with the role's permissions.
+    /// </summary>
+    public class SignInTests
+    {
+        internal static HomePage SignIn(AppRun run, string email, string password = null)
+        {
+            var login = run.WaitForPage<LoginPage>();
+            run.OnMain(() =>
+            {
+                login.Named<Entry>("EmailEntry").Text = email;
+                login.Named<Button>("SignInButton").Click();
+            });
+            if (password != null)
+            {
+                run.WaitFor(() => login.Named<Entry>("PasswordEntry").IsVisible, "the password field");
+                run.OnMain(() =>
+                {
+                    login.Named<Entry>("PasswordEntry").Text = password;
+                    login.Named<Button>("SignInButton").Click();
+                });
+            }
+            return run.WaitForPage<HomePage>();
+        }
+
+        internal static HomePage SignInAsTestUser(AppRun run) => SignIn(run, Constants.TestMailId, Constants.TestPassword);
+
+        static void SignInFails(AppRun run, string email, string password, string message)
+        {
+            var login = run.WaitForPage<LoginPage>();
+            run.OnMain(() =>
+            {
+                login.Named<Entry>("EmailEntry").Text = email;
+                login.Named<Button>("SignInButton").Click();
+                if (password != null)
+                {
+                    login.Named<Entry>("PasswordEntry").Text = password;
+                    login.Named<Button>("SignInButton").Click();
+                }
+            });
+            run.WaitFor(() => login.LabelWithText(message) != null && ((LoginPageModel)login.BindingContext).IsError, message);
+            Assert.IsType<LoginPage>(run.CurrentPage);
+        }
+
+        [Fact]
+        public void FirstStartClearsTheDeviceAndOpensLoginALaterStartWithAnEmployeeOpensHome()
+        {
+            using var run = new AppRun();
+            SecureStorage.SetAsync("EmployeeID", "1").Wait();
+            var login = run.Start().WaitForPage<LoginPage>();
+            Assert.IsType<LoginPageModel>(run.OnMain(() => login.BindingContext));
+            Assert.Null(SecureStorage.GetAsync("EmployeeID").Result);
+
+            SignInAsTestUser(run);
+            run.Start().WaitForPage<HomePage>();
+        }
+
+        [Fact]
+        public void DirectoryAccountUnknownToTheBackendIsAddedAndOpensHome()
+        {
+            using var run = new AppRun().Start();
+            run.PromptAnswer = args => "asha.patel@weldero.example";
+            SignIn(run, "asha.patel@weldero.example");
+
+            var employee = run.Store.FindEmployee("asha.patel@weldero.example");
+            Assert.Equal(("Front Desk", "Liam Brown"), (employee.Department, employee.ManegerName));
+            Assert.Equal(employee.EmployeeID.ToString(), SecureStorage.GetAsync("EmployeeID").Result);
+            Assert.Equal("Front Desk", SecureStorage.GetAsync("DepartmentKey").Result);
+            Assert.Equal("asha.patel@weldero.example", SecureStorage.GetAsync("EmployeeEmailKey").Result);
+            Assert.Contains("Work account", run.Dialogs);
+        }
+
+        [Fact]
+        public void DirectoryAccountKnownToTheBackendIsLookedUp()
+        {
+            using var run = new AppRun().Start();
+            run.PromptAnswer = args => "liam.brown@weldero.example";
+            var employees = run.Store.employees.Count;
+            SignIn(run, "liam.brown@weldero.example");
+
+            Assert.Equal(employees, run.Store.employees.Count);
+            Assert.Equal("2", SecureStorage.GetAsync("EmployeeID").Result);
+        }
+
+        [Fact]
+        public void InvalidEmailShowsTheMessageAndAnAccountOutsideTheDirectoryStaysOnLogin()
+        {
+            using var run = new AppRun().Start();
+            SignInFails(run, "not-an-email", null, "Please enter valid email and password");
+
+            run.PromptAnswer = args => "stranger@elsewhere.example";
+            run.OnMain(() =>
+            {
+                var login = (LoginPage)run.CurrentPage;
+                login.Named<Entry>("EmailEntry").Text = "stranger@elsewhere.example";
+                login.Named<Button>("SignInButton").Click();
+            });
+            run.WaitFor(() => run.Dialogs.Contains("Work account") && !((LoginPageModel)run.CurrentPage.BindingContext).IsSigningIn, "the sign-in prompt");
+            Assert.IsType<LoginPage>(run.CurrentPage);
+            Assert.Null(SecureStorage.GetAsync("EmployeeID").Result);
+        }
+
+        [Fact]
+        public void TestAccountSignsInWithItsPassword()
+        {
+            using var run = new AppRun().Start();
+            SignInAsTestUser(run);
+
+            Assert.Equal(Constants.TestUserName, SecureStorage.GetAsync("displayName").Result);
+            Assert.Equal("1", SecureStorage.GetAsync("EmployeeID").Result);
+        }
+
+        [Fact]
+        public void TestAccountWithAWrongPasswordOrUnknownToTheBackendIsRefused()
+        {
+            using var run = new AppRun().Start();
+            SignInFails(run, Constants.TestMailId, "wrong", "Please enter valid email and password");
+            Assert.False(run.OnMain(() => run.CurrentPage.Named<Entry>("PasswordEntry").IsVisible));
+
+            run.Store.employees.RemoveAll(e => e.Email == Constants.TestMailId);
+            SignInFails(run, Constants.TestMailId, Constants.TestPassword, Constants.TestMailId + "This Email Id Is Is Not Registred With ZALSALIO");
+        }
+
+        [Fact]
+        public void HomeShowsTheTilesAndATileOpensItsPage()
+        {
+            using var run = new AppRun().Start();
+            var home = SignInAsTestUser(run);
+
+            var tiles = run.OnMain(() => home.Named<FlexLayout>("HomePageCard").Children.Select(t => (NavigationItems)t.BindingContext).ToList());
+            Assert.Equal(new[] { "Availability", "Calendar", "My Team", "Help" }, tiles.Select(t => t.PageName));
+            Assert.Equal(new[] { false, false, false, true }, tiles.Select(t => t.PageDisabled));
+
+            run.OnMain(() => ((View)home.Named<FlexLayout>("HomePageCard").Children[0]).Tap());
+            run.WaitForPage<MyAvailabilityPage>();
+        }
+
+        [Fact]
+        public void RoleWithoutNotificationLosesTheMessageEntry()
+        {
+            using var run = new AppRun().Start();
+            run.PromptAnswer = args => "noah.wilson@weldero.example";
+            var home = SignIn(run, "noah.wilson@weldero.example");
+            var model = (HomePageModel)home.BindingContext;
+            run.WaitFor(() => model.hamburgerItems.Count == 4, "the permissions");
+
+            run.OnMain(() => ((View)home.Named<FlexLayout>("HomePageCard").Children[2]).Tap());
+            var teams = run.WaitForPage<TeamsPage>();
+            run.WaitFor(() => ((TeamsPageModel)teams.BindingContext).hamburgerItems.Count == 4, "the menu");
+            Assert.DoesNotContain(((TeamsPageModel)teams.BindingContext).hamburgerItems, i => i.hamburgerSelectedItem == HamburgerSelectedItem.Send_Message);
+        }
+    }
+}
