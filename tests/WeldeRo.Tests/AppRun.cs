@@ -30,10 +30,12 @@ namespace WeldeRo.Tests
             _backend.StartAsync().GetAwaiter().GetResult();
             Store = _backend.Services.GetRequiredService<RosterStore>();
             DeviceDir = Directory.CreateTempSubdirectory("weldero-device").FullName;
-            Environment.SetEnvironmentVariable("WELDERO_API_URL", _backend.Urls.First() + "/api/");
+            ApiUrl = _backend.Urls.First() + "/api/";
+            Environment.SetEnvironmentVariable("WELDERO_API_URL", ApiUrl);
             Environment.SetEnvironmentVariable("WELDERO_DEVICE_DIR", DeviceDir);
         }
 
+        public string ApiUrl { get; }
         public RosterStore Store { get; }
         public string DeviceDir { get; }
         public AndroidPlatform Host { get; private set; }
@@ -88,6 +90,8 @@ namespace WeldeRo.Tests
             WaitFor(() => CurrentPage is TPage, typeof(TPage).Name);
             return (TPage)CurrentPage;
         }
+
+        public void StopBackend() => _backend.StopAsync().GetAwaiter().GetResult();
 
         public void Dispose()
         {

@@ -1,0 +1,146 @@
+using System.IO;
+using System.Linq;
+using Plugin.Connectivity;
+using WeldeRo.Common.Utilities;
+using WeldeRo.DashBoard;
+using WeldeRo.DashBoard.Home;
+using WeldeRo.Functions.BaseFunctions;
+using WeldeRo.Functions.Roster.PageModels;
+using WeldeRo.Functions.Roster.Pages;
+using WeldeRo.Templates;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xunit;
+
+namespace WeldeRo.Tests
+{
+    /// <summary>
+    /// Jobs 5 and 10 to 13: the menu, Support, the notifications panel, Logout and offline.
+    /// </summary>
+    public class MenuTests
+    {
+        static MyAvailabilityPage OpenAvailability(AppRun run)
+        {
+            var home = SignInTests.SignInAsTestUser(run);
+            run.OnMain(() => ((View)home.Named<FlexLayout>("HomePageCard").Children[0]).Tap());
+            return run.WaitForPage<MyAvailabilityPage>();
+        }
+
+        static void OpenMenuEntry(AppRun run, Page page, string entry)
+        {
+            run.OnMain(() => page.Descendants().OfType<HamBurgerMenuView>().Single().Descendants().OfType<Label>().Single(l => l.Text == entry).Tap());
+        }
+
+        [Fact]
+        public void BurgerOpensTheMenuAnEntryOpensItsPageAndBackAndHomeReturn()
+        {
+            using var run = new AppRun().Start();
+            var page = OpenAvailability(run);
+            var template = run.OnMain(() => page.Descendants().OfType<HamburgerTemplate>().Single());
+            var menu = run.OnMain(() => page.Descendants().OfType<HamBurgerMenuView>().Single());
+
+            run.OnMain(() => template.Descendants().OfType<ImageButton>().Single(b => ((FileImageSource)b.Source).File == "Menu_white.png").Click());
+            Assert.True(run.OnMain(() => template.Named<Grid>("hamburger").IsVisible));
+            run.WaitFor(() => menu.Descendants().OfType<Label>().Any(l => l.Text == Constants.TestUserName), "the user's name");
+            Assert.Equal(new[] { "Availability", "Calendar", "My Team", "Message", "Logout" },
+                run.OnMain(() => menu.Named<StackLayout>("MenuItems").Children.Select(l => ((Label)l).Text)));
+
+            OpenMenuEntry(run, page, "My Team");
+            var teams = run.WaitForPage<TeamsPage>();
+            run.OnMain(() => teams.Named<ImageButton>("BackButton").Click());
+            run.WaitForPage<MyAvailabilityPage>();
+
+            OpenMenuEntry(run, page, "My Team");
+            teams = run.WaitForPage<TeamsPage>();
+            run.OnMain(() => teams.Named<ImageButton>("HomeButton").Click());
+            run.WaitForPage<HomePage>();
+        }
+
+        [Fact]
+        public void SupportCallsAndMailsTheSupportDesk()
+        {
+            using var run = new AppRun().Start();
+            var home = SignInTests.SignInAsTestUser(run);
+            run.OnMain(() => ((HomePageModel)home.BindingContext).CoreMethods.PushPageModel<SupportPageModel>());
+            var page = run.WaitForPage<SupportPage>();
+            var tiles = run.OnMain(() => page.Named<StackLayout>("Tile").Children.ToArray());
+
+            run.OnMain(() => tiles[0].Tap());
+            run.WaitFor(() => PhoneDialer.LastNumber == Constants.ContactPhoneNo, "the dialer");
+            run.OnMain(() => tiles[1].Tap());
+            run.WaitFor(() => Email.LastMessage?.Subject == Constants.ContactSubjectSupport, "the mail composer");
+            Assert.Equal(new[] { Constants.ContactMailid }, Email.LastMessage.To);
+        }
+
+        [Fact]
+        public void BellOpensAndLoadsTheNotificationsATapExpandsAndMarksReadAndClearAllEmptiesThem()
+        {
+            using var run = new AppRun().Start();
+            var page = OpenAvailability(run);
+            var model = (BasePageModel)page.BindingContext;
+            var template = run.OnMain(() => page.Descendants().OfType<HamburgerTemplate>().Single());
+
+            run.OnMain(() => page.Named<ImageButton>("NotificationButton").Click());
+            Assert.True(run.OnMain(() => template.Named<Grid>("NotificationPannel").IsVisible));
+            var cards = run.OnMain(() => page.Descendants().OfType<NotificationView>().Single().Descendants().OfType<Frame>().Where(f => f.GestureRecognizers.Count > 0).ToArray());
+            Assert.Equal(model.notificationDisplayModels.Count, cards.Length);
+            Assert.NotEmpty(cards);
+
+            var card = (NotificationDisplayModel)cards[0].BindingContext;
+            run.OnMain(() => cards[0].Tap());
+            run.WaitFor(() => card.IsRead && card.IsExpanded, "the card to expand");
+            run.OnMain(() => cards[0].Tap());
+            run.WaitFor(() => !card.IsExpanded, "the card to collapse");
+
+            run.OnMain(() => template.Descendants().OfType<Button>().Single(b => b.Text == "Clear All").Click());
+            Assert.Empty(model.notificationDisplayModels);
+        }
+
+        [Fact]
+        public void LogoutAsksAndYesSignsOutAndOpensLogin()
+        {
+            using var run = new AppRun().Start();
+            var page = OpenAvailability(run);
+            OpenMenuEntry(run, page, "Logout");
+            run.WaitFor(() => run.Dialogs.Contains("Are you sure you want to Logout?"), "the question");
+            Assert.IsType<MyAvailabilityPage>(run.CurrentPage);
+            Assert.NotNull(SecureStorage.GetAsync("EmployeeID").Result);
+
+            Directory.CreateDirectory(Path.Combine(FileSystem.AppDataDirectory, "temp"));
+            File.WriteAllText(Path.Combine(FileSystem.AppDataDirectory, "temp", "profile.png"), "picture");
+            run.AlertAnswer = args => true;
+            OpenMenuEntry(run, page, "Logout");
+            run.WaitForPage<LoginPage>();
+            Assert.Null(SecureStorage.GetAsync("EmployeeID").Result);
+            Assert.Null(SecureStorage.GetAsync("AccessToken").Result);
+            Assert.False(Directory.Exists(Path.Combine(FileSystem.AppDataDirectory, "temp")));
+        }
+
+        [Fact]
+        public void OfflineShowsTheBannerACommandOpensTheErrorPageAndRetryReturnsOnceConnected()
+        {
+            using var run = new AppRun().Start();
+            var page = OpenAvailability(run);
+            var model = (BasePageModel)page.BindingContext;
+            try
+            {
+                run.OnMain(() => CrossConnectivity.Current.SetConnected(false));
+                Assert.NotNull(run.OnMain(() => page.LabelWithText("Plases check your network connection and try again")));
+                run.WaitFor(() => !model.IsError && string.IsNullOrEmpty(model.ErrorMessage), "the banner to clear itself");
+
+                run.OnMain(() => page.Descendants().OfType<Image>().Single(i => i.GestureRecognizers.Count > 0).Tap());
+                var error = run.WaitForPage<ErrorPage>();
+                run.OnMain(() => error.Named<Button>("RetryButton").Click());
+                run.WaitFor(() => run.CurrentPage is ErrorPage, "Retry to stay offline");
+
+                run.OnMain(() => CrossConnectivity.Current.SetConnected(true));
+                run.OnMain(() => error.Named<Button>("RetryButton").Click());
+                run.WaitForPage<MyAvailabilityPage>();
+            }
+            finally
+            {
+                run.OnMain(() => CrossConnectivity.Current.SetConnected(true));
+            }
+        }
+    }
+}
