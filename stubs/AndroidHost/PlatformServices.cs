@@ -2,6 +2,7 @@
 // loop, timers and the animation ticker post to it, and nothing is drawn.
 using System;
 using System.IO;
+using System.Net.Http;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
@@ -14,6 +15,7 @@ namespace AndroidHost
 {
     class PlatformServices : IPlatformServices
     {
+        static readonly HttpClient Http = new HttpClient();
         readonly AndroidPlatform _host;
 
         public PlatformServices(AndroidPlatform host)
@@ -57,7 +59,7 @@ namespace AndroidHost
 
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(Size.Zero);
 
-        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => Task.FromResult<Stream>(new MemoryStream());
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => Http.GetStreamAsync(uri, cancellationToken);
 
         public IIsolatedStorageFile GetUserStoreForApplication() => new UserStore();
 

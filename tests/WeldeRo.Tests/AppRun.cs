@@ -30,12 +30,10 @@ namespace WeldeRo.Tests
             _backend.StartAsync().GetAwaiter().GetResult();
             Store = _backend.Services.GetRequiredService<RosterStore>();
             DeviceDir = Directory.CreateTempSubdirectory("weldero-device").FullName;
-            ApiUrl = _backend.Urls.First() + "/api/";
-            Environment.SetEnvironmentVariable("WELDERO_API_URL", ApiUrl);
+            Environment.SetEnvironmentVariable("WELDERO_API_URL", _backend.Urls.First() + "/api/");
             Environment.SetEnvironmentVariable("WELDERO_DEVICE_DIR", DeviceDir);
         }
 
-        public string ApiUrl { get; }
         public RosterStore Store { get; }
         public string DeviceDir { get; }
         public AndroidPlatform Host { get; private set; }

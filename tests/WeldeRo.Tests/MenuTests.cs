@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Plugin.Connectivity;
 using WeldeRo.Common.Utilities;
 using WeldeRo.DashBoard;
@@ -97,22 +98,22 @@ namespace WeldeRo.Tests
         }
 
         [Fact]
-        public void LogoutAsksAndYesSignsOutAndOpensLogin()
+        public async Task LogoutAsksAndYesSignsOutAndOpensLogin()
         {
             using var run = new AppRun().Start();
             var page = OpenAvailability(run);
             OpenMenuEntry(run, page, "Logout");
             run.WaitFor(() => run.Dialogs.Contains("Are you sure you want to Logout?"), "the question");
             Assert.IsType<MyAvailabilityPage>(run.CurrentPage);
-            Assert.NotNull(SecureStorage.GetAsync("EmployeeID").Result);
+            Assert.NotNull(await SecureStorage.GetAsync("EmployeeID"));
 
             Directory.CreateDirectory(Path.Combine(FileSystem.AppDataDirectory, "temp"));
             File.WriteAllText(Path.Combine(FileSystem.AppDataDirectory, "temp", "profile.png"), "picture");
             run.AlertAnswer = args => true;
             OpenMenuEntry(run, page, "Logout");
             run.WaitForPage<LoginPage>();
-            Assert.Null(SecureStorage.GetAsync("EmployeeID").Result);
-            Assert.Null(SecureStorage.GetAsync("AccessToken").Result);
+            Assert.Null(await SecureStorage.GetAsync("EmployeeID"));
+            Assert.Null(await SecureStorage.GetAsync("AccessToken"));
             Assert.False(Directory.Exists(Path.Combine(FileSystem.AppDataDirectory, "temp")));
         }
 

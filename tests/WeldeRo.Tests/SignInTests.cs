@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using WeldeRo.Common.Utilities;
 using WeldeRo.DashBoard;
 using WeldeRo.DashBoard.Home;
@@ -55,20 +56,20 @@ namespace WeldeRo.Tests
         }
 
         [Fact]
-        public void FirstStartClearsTheDeviceAndOpensLoginALaterStartWithAnEmployeeOpensHome()
+        public async Task FirstStartClearsTheDeviceAndOpensLoginALaterStartWithAnEmployeeOpensHome()
         {
             using var run = new AppRun();
-            SecureStorage.SetAsync("EmployeeID", "1").Wait();
+            await SecureStorage.SetAsync("EmployeeID", "1");
             var login = run.Start().WaitForPage<LoginPage>();
             Assert.IsType<LoginPageModel>(run.OnMain(() => login.BindingContext));
-            Assert.Null(SecureStorage.GetAsync("EmployeeID").Result);
+            Assert.Null(await SecureStorage.GetAsync("EmployeeID"));
 
             SignInAsTestUser(run);
             run.Start().WaitForPage<HomePage>();
         }
 
         [Fact]
-        public void DirectoryAccountUnknownToTheBackendIsAddedAndOpensHome()
+        public async Task DirectoryAccountUnknownToTheBackendIsAddedAndOpensHome()
         {
             using var run = new AppRun().Start();
             run.PromptAnswer = args => "asha.patel@weldero.example";
@@ -76,14 +77,14 @@ namespace WeldeRo.Tests
 
             var employee = run.Store.FindEmployee("asha.patel@weldero.example");
             Assert.Equal(("Front Desk", "Liam Brown"), (employee.Department, employee.ManegerName));
-            Assert.Equal(employee.EmployeeID.ToString(), SecureStorage.GetAsync("EmployeeID").Result);
-            Assert.Equal("Front Desk", SecureStorage.GetAsync("DepartmentKey").Result);
-            Assert.Equal("asha.patel@weldero.example", SecureStorage.GetAsync("EmployeeEmailKey").Result);
+            Assert.Equal(employee.EmployeeID.ToString(), await SecureStorage.GetAsync("EmployeeID"));
+            Assert.Equal("Front Desk", await SecureStorage.GetAsync("DepartmentKey"));
+            Assert.Equal("asha.patel@weldero.example", await SecureStorage.GetAsync("EmployeeEmailKey"));
             Assert.Contains("Work account", run.Dialogs);
         }
 
         [Fact]
-        public void DirectoryAccountKnownToTheBackendIsLookedUp()
+        public async Task DirectoryAccountKnownToTheBackendIsLookedUp()
         {
             using var run = new AppRun().Start();
             run.PromptAnswer = args => "liam.brown@weldero.example";
@@ -91,11 +92,11 @@ namespace WeldeRo.Tests
             SignIn(run, "liam.brown@weldero.example");
 
             Assert.Equal(employees, run.Store.employees.Count);
-            Assert.Equal("2", SecureStorage.GetAsync("EmployeeID").Result);
+            Assert.Equal("2", await SecureStorage.GetAsync("EmployeeID"));
         }
 
         [Fact]
-        public void InvalidEmailShowsTheMessageAndAnAccountOutsideTheDirectoryStaysOnLogin()
+        public async Task InvalidEmailShowsTheMessageAndAnAccountOutsideTheDirectoryStaysOnLogin()
         {
             using var run = new AppRun().Start();
             SignInFails(run, "not-an-email", null, "Please enter valid email and password");
@@ -109,17 +110,17 @@ namespace WeldeRo.Tests
             });
             run.WaitFor(() => run.Dialogs.Contains("Work account") && !((LoginPageModel)run.CurrentPage.BindingContext).IsSigningIn, "the sign-in prompt");
             Assert.IsType<LoginPage>(run.CurrentPage);
-            Assert.Null(SecureStorage.GetAsync("EmployeeID").Result);
+            Assert.Null(await SecureStorage.GetAsync("EmployeeID"));
         }
 
         [Fact]
-        public void TestAccountSignsInWithItsPassword()
+        public async Task TestAccountSignsInWithItsPassword()
         {
             using var run = new AppRun().Start();
             SignInAsTestUser(run);
 
-            Assert.Equal(Constants.TestUserName, SecureStorage.GetAsync("displayName").Result);
-            Assert.Equal("1", SecureStorage.GetAsync("EmployeeID").Result);
+            Assert.Equal(Constants.TestUserName, await SecureStorage.GetAsync("displayName"));
+            Assert.Equal("1", await SecureStorage.GetAsync("EmployeeID"));
         }
 
         [Fact]

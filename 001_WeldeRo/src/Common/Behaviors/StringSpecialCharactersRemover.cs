@@ -13,16 +13,16 @@ namespace WeldeRo.Common.Behaviors
         protected override void OnAttachedTo(Editor editor)
         {
             base.OnAttachedTo(editor);
-            editor.TextChanged += OnTextChanged;
+            editor.TextChanged += Editor_TextChanged;
         }
 
         protected override void OnDetachingFrom(Editor editor)
         {
-            editor.TextChanged -= OnTextChanged;
+            editor.TextChanged -= Editor_TextChanged;
             base.OnDetachingFrom(editor);
         }
 
-        void OnTextChanged(object sender, TextChangedEventArgs e)
+        void Editor_TextChanged(object sender, TextChangedEventArgs e)
         {
             var text = e.NewTextValue ?? string.Empty;
             var cleanText = Regex.Replace(text, @"[^\w\s.,?!'-]", string.Empty);
