@@ -20,13 +20,6 @@ namespace WeldeRo.Tests
     /// </summary>
     public class MenuTests
     {
-        static MyAvailabilityPage OpenAvailability(AppRun run)
-        {
-            var home = SignInTests.SignInAsTestUser(run);
-            run.OnMain(() => ((View)home.Named<FlexLayout>("HomePageCard").Children[0]).Tap());
-            return run.WaitForPage<MyAvailabilityPage>();
-        }
-
         static void OpenMenuEntry(AppRun run, Page page, string entry)
         {
             run.OnMain(() => page.Descendants().OfType<HamBurgerMenuView>().Single().Descendants().OfType<Label>().Single(l => l.Text == entry).Tap());
@@ -36,7 +29,7 @@ namespace WeldeRo.Tests
         public void BurgerOpensTheMenuAnEntryOpensItsPageAndBackAndHomeReturn()
         {
             using var run = new AppRun().Start();
-            var page = OpenAvailability(run);
+            var page = SignInTests.OpenTile<MyAvailabilityPage>(run, 0);
             var template = run.OnMain(() => page.Descendants().OfType<HamburgerTemplate>().Single());
             var menu = run.OnMain(() => page.Descendants().OfType<HamBurgerMenuView>().Single());
 
@@ -77,7 +70,7 @@ namespace WeldeRo.Tests
         public void BellOpensAndLoadsTheNotificationsATapExpandsAndMarksReadAndClearAllEmptiesThem()
         {
             using var run = new AppRun().Start();
-            var page = OpenAvailability(run);
+            var page = SignInTests.OpenTile<MyAvailabilityPage>(run, 0);
             var model = (BasePageModel)page.BindingContext;
             var template = run.OnMain(() => page.Descendants().OfType<HamburgerTemplate>().Single());
 
@@ -101,7 +94,7 @@ namespace WeldeRo.Tests
         public async Task LogoutAsksAndYesSignsOutAndOpensLogin()
         {
             using var run = new AppRun().Start();
-            var page = OpenAvailability(run);
+            var page = SignInTests.OpenTile<MyAvailabilityPage>(run, 0);
             OpenMenuEntry(run, page, "Logout");
             run.WaitFor(() => run.Dialogs.Contains("Are you sure you want to Logout?"), "the question");
             Assert.IsType<MyAvailabilityPage>(run.CurrentPage);
@@ -121,7 +114,7 @@ namespace WeldeRo.Tests
         public void OfflineShowsTheBannerACommandOpensTheErrorPageAndRetryReturnsOnceConnected()
         {
             using var run = new AppRun().Start();
-            var page = OpenAvailability(run);
+            var page = SignInTests.OpenTile<MyAvailabilityPage>(run, 0);
             var model = (BasePageModel)page.BindingContext;
             try
             {

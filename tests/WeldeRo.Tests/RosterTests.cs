@@ -19,13 +19,6 @@ namespace WeldeRo.Tests
             Assert.Null(run.Store.AddRosters(new RosterRequest { employeeId = employeeId, cabrequired = true, dates = dates.Select(d => d.ToString("yyyy-MM-dd")).ToList() }));
         }
 
-        static MyAvailabilityPage OpenAvailability(AppRun run)
-        {
-            var home = SignInTests.SignInAsTestUser(run);
-            run.OnMain(() => ((View)home.Named<FlexLayout>("HomePageCard").Children[0]).Tap());
-            return run.WaitForPage<MyAvailabilityPage>();
-        }
-
         static ObservableCollection<UIRosterDetail> Listed(AppRun run, MyAvailabilityPage page)
         {
             return run.OnMain(() => (ObservableCollection<UIRosterDetail>)page.Named<ListView>("list").ItemsSource);
@@ -46,7 +39,7 @@ namespace WeldeRo.Tests
             using var run = new AppRun().Start();
             Roster(run, 1, DateTime.Today.AddDays(-3), DateTime.Today.AddDays(2), DateTime.Today.AddDays(1));
             Roster(run, 2, DateTime.Today.AddDays(1));
-            var page = OpenAvailability(run);
+            var page = SignInTests.OpenTile<MyAvailabilityPage>(run, 0);
 
             run.WaitFor(() => Listed(run, page)?.Count == 2, "the upcoming rosters");
             var first = Listed(run, page)[0];
@@ -64,7 +57,7 @@ namespace WeldeRo.Tests
         {
             using var run = new AppRun().Start();
             Roster(run, 1, DateTime.Today.AddDays(1));
-            var page = OpenAvailability(run);
+            var page = SignInTests.OpenTile<MyAvailabilityPage>(run, 0);
             run.WaitFor(() => Listed(run, page)?.Count == 1, "the roster");
 
             Delete(run, page, 0);
@@ -82,16 +75,14 @@ namespace WeldeRo.Tests
         {
             using var run = new AppRun().Start();
             run.AlertAnswer = args => true;
-            var page = OpenAvailability(run);
+            var page = SignInTests.OpenTile<MyAvailabilityPage>(run, 0);
             run.OnMain(() => page.Descendants().OfType<Image>().Single(i => i.GestureRecognizers.Count > 0).Tap());
             run.WaitForPage<CalendarPage>();
         }
 
         static CalendarPage OpenCalendar(AppRun run)
         {
-            var home = SignInTests.SignInAsTestUser(run);
-            run.OnMain(() => ((View)home.Named<FlexLayout>("HomePageCard").Children[1]).Tap());
-            var page = run.WaitForPage<CalendarPage>();
+            var page = SignInTests.OpenTile<CalendarPage>(run, 1);
             run.WaitFor(() => ((CalendarPageModel)page.BindingContext).IsPageLoading, "the calendar");
             return page;
         }
@@ -176,17 +167,17 @@ namespace WeldeRo.Tests
         {
             using var run = new AppRun().Start();
             var home = SignInTests.SignInAsTestUser(run);
-            run.OnMain(() => ((View)home.Named<FlexLayout>("HomePageCard").Children[1]).Tap());
+            SignInTests.TapTile(run, home, 1);
             run.WaitFor(() => run.Dialogs.Count == 1 && run.CurrentPage is WeldeRo.DashBoard.Home.HomePage, "No to go back");
 
             run.AlertAnswer = args => true;
-            run.OnMain(() => ((View)home.Named<FlexLayout>("HomePageCard").Children[1]).Tap());
+            SignInTests.TapTile(run, home, 1);
             var page = run.WaitForPage<CalendarPage>();
             run.WaitFor(() => ((CalendarPageModel)page.BindingContext).IsPageLoading, "the calendar");
             run.OnMain(() => page.Named<ImageButton>("BackButton").Click());
             run.WaitForPage<WeldeRo.DashBoard.Home.HomePage>();
 
-            run.OnMain(() => ((View)home.Named<FlexLayout>("HomePageCard").Children[1]).Tap());
+            SignInTests.TapTile(run, home, 1);
             page = run.WaitForPage<CalendarPage>();
             run.WaitFor(() => ((CalendarPageModel)page.BindingContext).IsPageLoading, "the calendar");
             Assert.Equal(new[] { "Are you done with both your vaccines?", "Are you done with both your vaccines?" }, run.Dialogs);

@@ -38,6 +38,17 @@ namespace WeldeRo.Tests
 
         internal static HomePage SignInAsTestUser(AppRun run) => SignIn(run, Constants.TestMailId, Constants.TestPassword);
 
+        internal static void TapTile(AppRun run, HomePage home, int tile)
+        {
+            run.OnMain(() => ((View)home.Named<FlexLayout>("HomePageCard").Children[tile]).Tap());
+        }
+
+        internal static TPage OpenTile<TPage>(AppRun run, int tile) where TPage : Page
+        {
+            TapTile(run, SignInAsTestUser(run), tile);
+            return run.WaitForPage<TPage>();
+        }
+
         static void SignInFails(AppRun run, string email, string password, string message)
         {
             var login = run.WaitForPage<LoginPage>();
@@ -144,7 +155,7 @@ namespace WeldeRo.Tests
             Assert.Equal(new[] { "Availability", "Calendar", "My Team", "Help" }, tiles.Select(t => t.PageName));
             Assert.Equal(new[] { false, false, false, true }, tiles.Select(t => t.PageDisabled));
 
-            run.OnMain(() => ((View)home.Named<FlexLayout>("HomePageCard").Children[0]).Tap());
+            TapTile(run, home, 0);
             run.WaitForPage<MyAvailabilityPage>();
         }
 
@@ -157,7 +168,7 @@ namespace WeldeRo.Tests
             var model = (HomePageModel)home.BindingContext;
             run.WaitFor(() => model.hamburgerItems.Count == 4, "the permissions");
 
-            run.OnMain(() => ((View)home.Named<FlexLayout>("HomePageCard").Children[2]).Tap());
+            TapTile(run, home, 2);
             var teams = run.WaitForPage<TeamsPage>();
             run.WaitFor(() => ((TeamsPageModel)teams.BindingContext).hamburgerItems.Count == 4, "the menu");
             Assert.DoesNotContain(((TeamsPageModel)teams.BindingContext).hamburgerItems, i => i.hamburgerSelectedItem == HamburgerSelectedItem.Send_Message);

@@ -28,9 +28,7 @@ namespace WeldeRo.Tests
             {
                 run.Store.AddRosters(new RosterRequest { employeeId = employee, dates = new() { DateTime.Today.AddDays(day).ToString("yyyy-MM-dd") } });
             }
-            var home = SignInTests.SignInAsTestUser(run);
-            run.OnMain(() => ((View)home.Named<FlexLayout>("HomePageCard").Children[2]).Tap());
-            var page = run.WaitForPage<TeamsPage>();
+            var page = SignInTests.OpenTile<TeamsPage>(run, 2);
             var model = (TeamsPageModel)page.BindingContext;
 
             run.WaitFor(() => Team(run, page).SequenceEqual(new[] { "Liam Brown" }), "today's Front Desk roster");
@@ -46,9 +44,7 @@ namespace WeldeRo.Tests
 
         static SendMessagePage OpenSendMessage(AppRun run)
         {
-            var home = SignInTests.SignInAsTestUser(run);
-            run.OnMain(() => ((View)home.Named<FlexLayout>("HomePageCard").Children[0]).Tap());
-            var availability = run.WaitForPage<MyAvailabilityPage>();
+            var availability = SignInTests.OpenTile<MyAvailabilityPage>(run, 0);
             run.OnMain(() => availability.Descendants().OfType<Label>().Single(l => l.Text == "Message").Tap());
             var page = run.WaitForPage<SendMessagePage>();
             run.WaitFor(() => ((SendMessagePageModel)page.BindingContext).sendMessageDataModel.EmployeeList != null, "the employees");
