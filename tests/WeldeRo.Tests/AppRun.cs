@@ -22,16 +22,29 @@ namespace WeldeRo.Tests
     /// </summary>
     public sealed class AppRun : IDisposable
     {
+        /// <summary>
+        /// The test account's password, which the device's setting gives the app.
+        /// </summary>
+        public const string TestPassword = "Roster@2026";
+
         readonly WebApplication _backend;
 
-        public AppRun()
+        /// <summary>
+        /// A test may put its own middleware in front of the backend's routes.
+        /// </summary>
+        public AppRun(Action<WebApplication> configureBackend = null)
         {
+            // The tests block pool threads while they wait on the app; with few pool threads the
+            // host's timers, and with them the app's delays and animations, would fire late.
+            ThreadPool.SetMinThreads(32, 32);
             _backend = RosterApi.Program.Create(new[] { "--urls", "http://127.0.0.1:0" });
+            configureBackend?.Invoke(_backend);
             _backend.StartAsync().GetAwaiter().GetResult();
             Store = _backend.Services.GetRequiredService<RosterStore>();
             DeviceDir = Directory.CreateTempSubdirectory("weldero-device").FullName;
             Environment.SetEnvironmentVariable("WELDERO_API_URL", _backend.Urls.First() + "/api/");
             Environment.SetEnvironmentVariable("WELDERO_DEVICE_DIR", DeviceDir);
+            Environment.SetEnvironmentVariable("WELDERO_TEST_PASSWORD", TestPassword);
         }
 
         public RosterStore Store { get; }

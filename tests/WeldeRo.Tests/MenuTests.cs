@@ -1,5 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Threading.Tasks;
 using Plugin.Connectivity;
 using WeldeRo.Common.Utilities;
@@ -33,11 +36,20 @@ namespace WeldeRo.Tests
             var template = run.OnMain(() => page.Descendants().OfType<HamburgerTemplate>().Single());
             var menu = run.OnMain(() => page.Descendants().OfType<HamBurgerMenuView>().Single());
 
-            run.OnMain(() => template.Descendants().OfType<ImageButton>().Single(b => ((FileImageSource)b.Source).File == "Menu_white.png").Click());
-            Assert.True(run.OnMain(() => template.Named<Grid>("hamburger").IsVisible));
+            var burger = run.OnMain(() => template.Descendants().OfType<ImageButton>().Single(b => ((FileImageSource)b.Source).File == "Menu_white.png"));
+            var hamburger = run.OnMain(() => template.Named<Grid>("hamburger"));
+            run.OnMain(() => burger.Click());
+            Assert.True(run.OnMain(() => hamburger.IsVisible));
             run.WaitFor(() => menu.Descendants().OfType<Label>().Any(l => l.Text == Constants.TestUserName), "the user's name");
             Assert.Equal(new[] { "Availability", "Calendar", "My Team", "Message", "Logout" },
                 run.OnMain(() => menu.Named<StackLayout>("MenuItems").Children.Select(l => ((Label)l).Text)));
+
+            // A second tap outside, on the closing menu, leaves it closed: the burger opens it again.
+            var outside = run.OnMain(() => hamburger.Descendants().OfType<FlexLayout>().Single(f => f.GestureRecognizers.Count > 0));
+            run.OnMain(() => outside.Tap());
+            run.OnMain(() => outside.Tap());
+            run.OnMain(() => burger.Click());
+            run.WaitFor(() => !Sliding(template) && hamburger.Opacity == 1 && hamburger.TranslationX == 0, "the menu to open");
 
             OpenMenuEntry(run, page, "My Team");
             var teams = run.WaitForPage<TeamsPage>();
@@ -86,8 +98,60 @@ namespace WeldeRo.Tests
             run.OnMain(() => cards[0].Tap());
             run.WaitFor(() => !card.IsExpanded, "the card to collapse");
 
-            run.OnMain(() => template.Descendants().OfType<Button>().Single(b => b.Text == "Clear All").Click());
+            var panel = run.OnMain(() => template.Named<Grid>("NotificationPannel"));
+            var close = run.OnMain(() => panel.Children.OfType<Grid>().First(g => g.GestureRecognizers.Count > 0));
+            run.OnMain(() =>
+            {
+                template.Descendants().OfType<Button>().Single(b => b.Text == "Clear All").Click();
+                close.Tap();
+            });
             Assert.Empty(model.notificationDisplayModels);
+
+            // The panel closed during Clear All's wait stays closed: the bell opens it again.
+            Thread.Sleep(800);
+            run.OnMain(() => page.Named<ImageButton>("NotificationButton").Click());
+            run.WaitFor(() => !Sliding(template) && panel.Opacity == 0.99 && panel.TranslationY == 0, "the panel to open");
+
+            // A second close tap, on the closed panel, leaves it closed.
+            run.OnMain(() => close.Tap());
+            run.OnMain(() => close.Tap());
+            run.OnMain(() => page.Named<ImageButton>("NotificationButton").Click());
+            run.WaitFor(() => !Sliding(template) && panel.Opacity == 0.99 && panel.TranslationY == 0, "the panel to open again");
+
+            // Opening the menu as the panel closes lets the panel's slide finish.
+            run.OnMain(() =>
+            {
+                close.Tap();
+                template.Descendants().OfType<ImageButton>().Single(b => ((FileImageSource)b.Source).File == "Menu_white.png").Click();
+            });
+            run.WaitFor(() => !Sliding(template), "the slides");
+            Assert.Equal(0, run.OnMain(() => panel.Opacity));
+        }
+
+        static bool Sliding(VisualElement template) => template.AnimationIsRunning("Slide") || template.AnimationIsRunning("NotificationSlide");
+
+        [Fact]
+        public void APageLeftWithBackIsLetGo()
+        {
+            using var run = new AppRun().Start();
+            var page = SignInTests.OpenTile<MyAvailabilityPage>(run, 0);
+            var teams = OpenTeamsAndGoBack(run, page);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+            Assert.False(teams.IsAlive);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static WeakReference OpenTeamsAndGoBack(AppRun run, Page page)
+        {
+            OpenMenuEntry(run, page, "My Team");
+            var teams = run.WaitForPage<TeamsPage>();
+            var model = (TeamsPageModel)teams.BindingContext;
+            run.WaitFor(() => model.IsDataError, "the team");
+            run.OnMain(() => teams.Named<ImageButton>("BackButton").Click());
+            run.WaitForPage<MyAvailabilityPage>();
+            return new WeakReference(model);
         }
 
         [Fact]

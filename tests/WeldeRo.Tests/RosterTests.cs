@@ -4,6 +4,7 @@ using System.Linq;
 using RosterApi;
 using WeldeRo.Functions.Roster.PageModels;
 using WeldeRo.Functions.Roster.Pages;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
 
@@ -160,6 +161,18 @@ namespace WeldeRo.Tests
             var message = "You are already rostered on " + DateTime.Parse(day.FullDateNum).ToString("dd/MM/yyyy");
             run.WaitFor(() => page.LabelWithText(message) != null, message);
             Assert.IsType<CalendarPage>(run.CurrentPage);
+        }
+
+        [Fact]
+        public void CalendarOpensWhenNoEmployeeIdIsCached()
+        {
+            using var run = new AppRun().Start();
+            run.AlertAnswer = args => true;
+            var home = SignInTests.SignInAsTestUser(run);
+            SecureStorage.Remove("EmployeeID");
+            SignInTests.TapTile(run, home, 1);
+            var page = run.WaitForPage<CalendarPage>();
+            run.WaitFor(() => ((CalendarPageModel)page.BindingContext).IsPageLoading, "the calendar");
         }
 
         [Fact]

@@ -1,5 +1,8 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
 using WeldeRo.Common.Utilities;
 using WeldeRo.DashBoard;
 using WeldeRo.DashBoard.Home;
@@ -75,8 +78,21 @@ namespace WeldeRo.Tests
             Assert.IsType<LoginPageModel>(run.OnMain(() => login.BindingContext));
             Assert.Null(await SecureStorage.GetAsync("EmployeeID"));
 
-            SignInAsTestUser(run);
-            run.Start().WaitForPage<HomePage>();
+            // Only the employee is stored, no e-mail: Home's permissions must not crash the app.
+            await SecureStorage.SetAsync("EmployeeID", "1");
+            var console = Console.Error;
+            var errors = new StringWriter();
+            Console.SetError(errors);
+            try
+            {
+                run.Start().WaitForPage<HomePage>();
+                run.OnMain(() => { });
+            }
+            finally
+            {
+                Console.SetError(console);
+            }
+            Assert.DoesNotContain("Unhandled exception", errors.ToString());
         }
 
         [Fact]
@@ -92,6 +108,34 @@ namespace WeldeRo.Tests
             Assert.Equal("Front Desk", await SecureStorage.GetAsync("DepartmentKey"));
             Assert.Equal("asha.patel@weldero.example", await SecureStorage.GetAsync("EmployeeEmailKey"));
             Assert.Contains("Work account", run.Dialogs);
+        }
+
+        [Fact]
+        public void DirectoryAccountWhoseLookupFailsIsToldWhyAndNotAddedAgain()
+        {
+            var posted = false;
+            using (var run = new AppRun(backend => backend.Use(async (context, next) =>
+            {
+                posted |= context.Request.Method == "POST";
+                if (context.Request.Path.Value == "/api/Employee/liam.brown@weldero.example")
+                {
+                    context.Response.StatusCode = 500;
+                    return;
+                }
+                await next();
+            })).Start())
+            {
+                run.PromptAnswer = args => "liam.brown@weldero.example";
+                SignInFails(run, "liam.brown@weldero.example", null, "Internal Server Error");
+                Assert.False(posted);
+            }
+
+            using (var run = new AppRun().Start())
+            {
+                run.PromptAnswer = args => "liam.brown@weldero.example";
+                run.StopBackend();
+                SignInFails(run, "liam.brown@weldero.example", null, "Service Unavailable");
+            }
         }
 
         [Fact]
@@ -125,9 +169,13 @@ namespace WeldeRo.Tests
         }
 
         [Fact]
-        public async Task TestAccountSignsInWithItsPassword()
+        public async Task TestAccountSignsInWithThePasswordThatTheDeviceSettingGives()
         {
             using var run = new AppRun().Start();
+            Environment.SetEnvironmentVariable("WELDERO_TEST_PASSWORD", null);
+            SignInFails(run, Constants.TestMailId, AppRun.TestPassword, "Please enter valid email and password");
+
+            Environment.SetEnvironmentVariable("WELDERO_TEST_PASSWORD", AppRun.TestPassword);
             SignInAsTestUser(run);
 
             Assert.Equal(Constants.TestUserName, await SecureStorage.GetAsync("displayName"));
@@ -140,6 +188,9 @@ namespace WeldeRo.Tests
             using var run = new AppRun().Start();
             SignInFails(run, Constants.TestMailId, "wrong", "Please enter valid email and password");
             Assert.False(run.OnMain(() => run.CurrentPage.Named<Entry>("PasswordEntry").IsVisible));
+
+            run.Store.FindEmployee(Constants.TestMailId).Department = null;
+            SignInFails(run, Constants.TestMailId, Constants.TestPassword, "Plases Try Again After Some Time");
 
             run.Store.employees.RemoveAll(e => e.Email == Constants.TestMailId);
             SignInFails(run, Constants.TestMailId, Constants.TestPassword, Constants.TestMailId + "This Email Id Is Is Not Registred With ZALSALIO");

@@ -93,6 +93,11 @@ namespace WeldeRo.Tests
             Assert.Equal("selected Employee:", model.SelectedContactText);
             Assert.False(run.OnMain(() => send.IsEnabled));
 
+            // Cancel on the sheet keeps the employees as the recipients.
+            run.ActionSheetAnswer = args => args.Cancel;
+            run.OnMain(() => page.Descendants().OfType<Button>().Single(b => b.Text == "Add Contact").Click());
+            run.WaitFor(() => run.Dialogs.Count == 2, "the cancelled sheet");
+
             Type(run, page, "Swap my shift");
             Assert.True(run.OnMain(() => send.IsEnabled));
             Send(run, page);

@@ -24,8 +24,8 @@ namespace WeldeRo.Managers
         public async Task<IList<string>> AppFeaturesDisable()
         {
             var appAccess = new List<string>();
-            // Throws if the cache returns null, since ToString is called on it.
-            var email = (await _cacheService.GetCachedStringAsync("EmployeeEmailKey")).ToString().Trim();
+            // With no e-mail cached, email is null and no permission call is made.
+            var email = (await _cacheService.GetCachedStringAsync("EmployeeEmailKey"))?.ToString().Trim();
             if(!string.IsNullOrEmpty(email))
             {
                 appAccess = await _appAccessRepository.AssignAppPermissions(email);

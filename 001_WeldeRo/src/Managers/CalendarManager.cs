@@ -34,8 +34,8 @@ namespace WeldeRo.Managers
         public async Task<List<DatesItem>> GetRoasterDatesForCalendar(List<DatesItem> datesItems)
         {
             var empID = await _cacheService.GetCachedStringAsync("EmployeeID");
-            // Only an empty string is checked; a null ID reaches int.Parse and throws.
-            if (empID != string.Empty)
+            // With no ID cached the calendar shows no rostered dates.
+            if (!string.IsNullOrEmpty(empID))
             {
                 var employeeRosters = await _rosterRepository.GetRosterData(int.Parse(empID));
 

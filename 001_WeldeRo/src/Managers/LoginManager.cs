@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Threading.Tasks;
 using WeldeRo.RemoteRepository.Common.Interface;
 using WeldeRo.Services.Models;
@@ -49,6 +50,14 @@ namespace WeldeRo.Managers
             // with a null email rather than throwing.
             registeredEmployee = registeredEmployee != null ? registeredEmployee : new KRegisteredEmployee();
             KRegisteredEmployee employee = await _commonRepository.GetEmployeeByEmail(registeredEmployee?.Email);
+            // A lookup that failed for any reason but not-found is reported, since the employee
+            // may well be registered and must not be added again.
+            if (employee != null && employee.isError && employee.errorCode != HttpStatusCode.NotFound.ToString())
+            {
+                error.isError = true;
+                error.errorMessage = employee.errorMessage;
+                return error;
+            }
             // A record with EmployeeID 0 or no department counts as unregistered, so the employee
             // is added again instead of cached.
             if (employee == null || (employee?.EmployeeID == 0 || String.IsNullOrEmpty(employee.Department)))

@@ -71,9 +71,8 @@ namespace WeldeRo.Templates
 			if (ishamburgerVisible)
 				AnimateOutHamburger();
 
-			// Flips even when the menu was already closed, so a tap while closed marks it open
-			// without animating.
-			ishamburgerVisible = !ishamburgerVisible;
+			// A tap while the menu is already closed leaves it closed.
+			ishamburgerVisible = false;
 		}
 
 		void AnimateInHamburger()
@@ -92,9 +91,9 @@ namespace WeldeRo.Templates
 			// Opacity reaches full in the first fifth of the run, 100 ms of the 500 ms animation.
 			animation.Add(0, 0.2, animationOpacity);
 
-			// All four animations share the handle "Slide" on this element, so starting one
-			// replaces any still running.
-			animation.Commit(this, "Slide", 250, 500, Easing.Linear);
+			// The menu's slides share the handle "Slide" on this element, so starting one replaces
+			// the other still running; the notification panel's have a handle of their own.
+			animation.Commit(this, "Slide", 16, 500, Easing.Linear);
 		}
 
 		void AnimateOutHamburger()
@@ -102,13 +101,13 @@ namespace WeldeRo.Templates
 			var animation = new Animation();
 			Animation animationTransX = new Animation(v1 => hamburger.TranslationX = v1,
 								0, -Application.Current.MainPage.Width);
-			Animation animationOpacity = new Animation(v => hamburger.Opacity = v, 0, 1);
+			Animation animationOpacity = new Animation(v => hamburger.Opacity = v, 1, 0);
 
 			animation.Add(0, 1, animationTransX);
 			animation.Add(0, 0.2, animationOpacity);
 
 			animation.Commit(this, "Slide",
-							250, 500, Easing.Linear);
+							16, 500, Easing.Linear);
 		}
 
 		void NotificationButton_Tapped(object sender, System.EventArgs e)
@@ -136,7 +135,7 @@ namespace WeldeRo.Templates
 		{
 			if (isNotificationVisible)
 				AnimateOutNotification();
-			isNotificationVisible = !isNotificationVisible;
+			isNotificationVisible = false;
 		}
 
 		async void Close_NotificationPannelFromClearButton(object sender, System.EventArgs e)
@@ -147,7 +146,7 @@ namespace WeldeRo.Templates
             await Task.Delay(500);
 			if (isNotificationVisible)
 				AnimateOutNotification();
-			isNotificationVisible = !isNotificationVisible;
+			isNotificationVisible = false;
 		}
 
 		void AnimateInNotification()
@@ -163,19 +162,19 @@ namespace WeldeRo.Templates
 			animation.Add(0, 1, animationTransX);
 			animation.Add(0, 0.2, animationOpacity);
 
-			animation.Commit(this, "Slide", 250, 500, Easing.Linear);
+			animation.Commit(this, "NotificationSlide", 16, 500, Easing.Linear);
 		}
 
 		void AnimateOutNotification()
 		{
 			var animation = new Animation();
 			Animation animationTransX = new Animation(v1 => NotificationPannel.TranslationY = v1, 0, -Application.Current.MainPage.Height);
-			Animation animationOpacity = new Animation(v => NotificationPannel.Opacity = v, 0, 0.99);
+			Animation animationOpacity = new Animation(v => NotificationPannel.Opacity = v, 0.99, 0);
 			animation.Add(0, 1, animationTransX);
 			animation.Add(0, 0.2, animationOpacity);
 
 
-			animation.Commit(this, "Slide", 250, 500, Easing.Linear);
+			animation.Commit(this, "NotificationSlide", 16, 500, Easing.Linear);
 		}
 	}
 }

@@ -75,7 +75,8 @@ namespace WeldeRo.Templates
             {
                 AnimateOutHamburger();
             }
-            ishamburgerVisible = !ishamburgerVisible;
+            // A tap while the menu is already closed leaves it closed.
+            ishamburgerVisible = false;
         }
         void AnimateInHamburger()
         {
@@ -92,9 +93,10 @@ namespace WeldeRo.Templates
 
             parentAnimation.Add(0, 1, slideTrackA);
             parentAnimation.Add(0, 0.2, opacityTrackA);
-            // Every commit here uses the owner this and the name "Slide". Committing again under
-            // that name ends any running slide, so a quick second tap takes over from the first.
-            parentAnimation.Commit(this, "Slide", rate: 250, length: 500, easing: Easing.Linear);
+            // The menu's commits use the owner this and the name "Slide". Committing again under
+            // that name ends the menu's running slide, so a quick second tap takes over from the
+            // first; the notification panel's slides have a name of their own.
+            parentAnimation.Commit(this, "Slide", rate: 16, length: 500, easing: Easing.Linear);
         }
 
         /// <summary>
@@ -106,11 +108,11 @@ namespace WeldeRo.Templates
             var slideTrackA = new Animation(
                 (v) => hamburger.TranslationX = v,
                 0, -Application.Current.MainPage.Width);
-            var opacityTrackA = new Animation((v) => hamburger.Opacity = v, 0, 1);
+            var opacityTrackA = new Animation((v) => hamburger.Opacity = v, 1, 0);
 
             parentAnimation.Add(0, 1, slideTrackA);
             parentAnimation.Add(0, 0.2, opacityTrackA);
-            parentAnimation.Commit(this, "Slide", rate: 250, length: 500, easing: Easing.Linear);
+            parentAnimation.Commit(this, "Slide", rate: 16, length: 500, easing: Easing.Linear);
         }
 
         void NotificationButton_Tapped(object sender, EventArgs e)
@@ -137,7 +139,7 @@ namespace WeldeRo.Templates
             {
                 AnimateOutNotification();
             }
-            isNotificationVisible = !isNotificationVisible;
+            isNotificationVisible = false;
         }
 
         /// <summary>
@@ -150,7 +152,7 @@ namespace WeldeRo.Templates
             {
                 AnimateOutNotification();
             }
-            isNotificationVisible = !isNotificationVisible;
+            isNotificationVisible = false;
         }
 
         void AnimateInNotification()
@@ -167,7 +169,7 @@ namespace WeldeRo.Templates
 
             parentAnimation.Add(0, 1, slideTrackA);
             parentAnimation.Add(0, 0.2, opacityTrackA);
-            parentAnimation.Commit(this, "Slide", rate: 250, length: 500, easing: Easing.Linear);
+            parentAnimation.Commit(this, "NotificationSlide", rate: 16, length: 500, easing: Easing.Linear);
         }
 
         void AnimateOutNotification()
@@ -176,11 +178,11 @@ namespace WeldeRo.Templates
             var slideTrackA = new Animation(
                 (v) => NotificationPannel.TranslationY = v,
                 0, -Application.Current.MainPage.Height);
-            var opacityTrackA = new Animation((v) => NotificationPannel.Opacity = v, 0, 0.99);
+            var opacityTrackA = new Animation((v) => NotificationPannel.Opacity = v, 0.99, 0);
 
             parentAnimation.Add(0, 1, slideTrackA);
             parentAnimation.Add(0, 0.2, opacityTrackA);
-            parentAnimation.Commit(this, "Slide", rate: 250, length: 500, easing: Easing.Linear);
+            parentAnimation.Commit(this, "NotificationSlide", rate: 16, length: 500, easing: Easing.Linear);
         }
     }
 }

@@ -42,9 +42,8 @@ namespace WeldeRo.Services.Services
         {
             await GetToken();
             // A call that throws, such as a timeout, a bad address or no network, is logged and
-            // returned as this 404 instead of rethrown, so callers cannot tell it from a real
-            // not-found.
-            HttpResponseMessage response = new HttpResponseMessage(HttpStatusCode.NotFound);
+            // returned as this 503 instead of rethrown, so callers tell it from a real not-found.
+            HttpResponseMessage response = new HttpResponseMessage(HttpStatusCode.ServiceUnavailable);
             try
             {
                 Uri uri = new Uri(string.Format(baseUrl + endPoint));
@@ -60,7 +59,7 @@ namespace WeldeRo.Services.Services
         public async Task<HttpResponseMessage> DeleteAsync(string url)
         {
             await GetToken();
-            HttpResponseMessage response = new HttpResponseMessage(HttpStatusCode.NotFound);
+            HttpResponseMessage response = new HttpResponseMessage(HttpStatusCode.ServiceUnavailable);
             try
             {
                 Uri uri = new Uri(string.Format(baseUrl + url));
@@ -76,7 +75,7 @@ namespace WeldeRo.Services.Services
         public async Task<HttpResponseMessage> PostAsync(string endPoint, object payload)
         {
             await GetToken();
-            HttpResponseMessage response = new HttpResponseMessage(HttpStatusCode.NotFound);
+            HttpResponseMessage response = new HttpResponseMessage(HttpStatusCode.ServiceUnavailable);
             try
             {
                 Uri uri = new Uri(string.Format(baseUrl + endPoint));

@@ -1,3 +1,4 @@
+using System;
 using System.Text.RegularExpressions;
 using Xamarin.Forms;
 
@@ -18,8 +19,13 @@ namespace WeldeRo.Common.Utilities
         public const string NavigateToLoginScreen = "NavigateToLoginScreen";
         public const string NotificationNote = "Special characters are removed from the message.";
         public const string TestMailId = "test.user@weldero.example";
-        public const string TestPassword = "Roster@2026";
         public const string TestUserName = "Test User";
+
+        /// <summary>
+        /// The test account's password is the device's setting WELDERO_TEST_PASSWORD, not kept in
+        /// the app; where it is not set, the test account can't sign in.
+        /// </summary>
+        public static string TestPassword => Environment.GetEnvironmentVariable("WELDERO_TEST_PASSWORD");
 
         public static readonly Color DisabledColor = Color.LightGray;
         public static readonly Color MainThemeColor = Color.FromHex("#007ACF");

@@ -53,8 +53,9 @@ namespace WeldeRo.Functions.BaseFunctions
                     return;
                 }
                 errorPageModel.NavigateToErrorPage();
-            }catch(Exception)
+            }catch(Exception ex)
             {
+                Console.WriteLine(ex.Message);
                 return;
             }
             finally

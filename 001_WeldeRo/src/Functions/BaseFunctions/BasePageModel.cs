@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading.Tasks;
 using FreshMvvm;
 using WeldeRo.Common.Enum;
 using WeldeRo.Common.Utilities;
@@ -288,10 +289,15 @@ namespace WeldeRo.Functions.BaseFunctions
                 timer.Enabled = false;
             }
 
-            timer.Elapsed += (sender, e) =>
-            {
-                ShowError(String.Empty);
-            };
+            // The handler is removed before it is added, so it is attached once however often
+            // the message changes.
+            timer.Elapsed -= ClearError;
+            timer.Elapsed += ClearError;
+        }
+
+        void ClearError(object sender, System.Timers.ElapsedEventArgs e)
+        {
+            ShowError(String.Empty);
         }
         private string _noDataError;
         public string NoDataError
@@ -403,10 +409,19 @@ namespace WeldeRo.Functions.BaseFunctions
                 LoadHomeItems();                
             }
 
-            // The connectivity plugin's Current is a shared instance, and the event it raises
-            // keeps a reference to this page model. The check below covers the case where the app
-            // is already offline before any change event arrives.
-            CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
+            // The connectivity plugin's Current is a shared instance, so its event holds this page
+            // model only weakly: a page model that is gone can be collected, and its handler then
+            // removes itself. The check below covers the case where the app is already offline
+            // before any change event arrives.
+            var pageModel = new WeakReference<BasePageModel>(this);
+            void ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
+            {
+                if (pageModel.TryGetTarget(out var target))
+                    target.Current_ConnectivityChanged(sender, e);
+                else
+                    CrossConnectivity.Current.ConnectivityChanged -= ConnectivityChanged;
+            }
+            CrossConnectivity.Current.ConnectivityChanged += ConnectivityChanged;
             if (!CrossConnectivity.Current.IsConnected)
             {
                 ShowError(AppResources.NetworkErrorMessage);
@@ -428,7 +443,7 @@ namespace WeldeRo.Functions.BaseFunctions
             // before the server call, so while the call is pending, DisableHamburgerItems on
             // another screen sees an empty list and fetches again.
             BasePageModel.disableFeaturesList = new List<string>();
-            RefreshToken();
+            await RefreshToken();
             // The server returns the names of the features to hide, and each name is then removed
             // from this instance's menu by DisableFeatures.
             BasePageModel.disableFeaturesList = (await _baseManager.AppFeaturesDisable()).ToList();
@@ -454,7 +469,7 @@ namespace WeldeRo.Functions.BaseFunctions
             else
             {
                 BasePageModel.disableFeaturesList = new List<string>();
-                RefreshToken();
+                await RefreshToken();
                 BasePageModel.disableFeaturesList = (await _baseManager.AppFeaturesDisable()).ToList();
 
                 foreach (var item in BasePageModel.disableFeaturesList)
@@ -648,7 +663,7 @@ namespace WeldeRo.Functions.BaseFunctions
             CoreMethods.PopToRoot(true);            
         }
 
-        public async void RefreshToken()
+        public async Task RefreshToken()
         {
             // If the refresh token does not validate, the user is sent back to login.
             bool result = await _authService.ValidateRefreshToken();

@@ -505,7 +505,7 @@ namespace WeldeRo.Functions.Roster.PageModels
 
             using (var loader = UserDialogs.Instance.Loading())
             {
-                RefreshToken();
+                await RefreshToken();
               await GetListOfShiftTimes();
             
                 // The manager returns the list with roster state applied. A null or empty result
@@ -882,7 +882,7 @@ namespace WeldeRo.Functions.Roster.PageModels
         {
             using (var loader = UserDialogs.Instance.Loading())
             {
-                RefreshToken();
+                await RefreshToken();
                var result=await calendarManager.SubmitRoasterDetails(CreateRosterEmployeeModel());
                 await CheckResponseAndNavigate(result);
             }

@@ -137,7 +137,7 @@ namespace WeldeRo.Functions.Roster.PageModels
 
                         // The token refresh runs after the profile is saved and before
                         // registration, so the registration request uses the new session.
-                        RefreshToken();
+                        await RefreshToken();
 
                         //register new employee
                         var registeredEmployeeInfoResult = await _loginManager.RegisterEmployeeInfo();
@@ -200,7 +200,9 @@ namespace WeldeRo.Functions.Roster.PageModels
             }
             catch (Exception exception)
             {
+                Console.WriteLine(exception.Message);
                 IsSigningIn = false;
+                ShowError(AppResources.generic_error_message);
             }
 
         }

@@ -159,7 +159,7 @@ namespace WeldeRo.Functions.Roster.PageModels
                     // await throws.
                     using (var dialog = UserDialogs.Instance.Loading(null, null, null, true))
                     {
-                        RefreshToken();
+                        await RefreshToken();
                         var deleteResult = await availabilityManager.DeleteRoster(item.RosterId);
                         if (deleteResult)
                         {
@@ -184,9 +184,11 @@ namespace WeldeRo.Functions.Roster.PageModels
             }
             catch (Exception e)
             {
-                // The method is async void, so exceptions are caught and logged here; otherwise
-                // they would not reach any caller.
+                // The method is async void, so exceptions are caught here; otherwise they would
+                // not reach any caller. The row is unmarked and the retry screen opened.
                 Console.WriteLine(e.Message);
+                item.IsItemSelected = false;
+                await CoreMethods.PushPageModel<ErrorPageModel>();
 
             }
 
@@ -198,11 +200,12 @@ namespace WeldeRo.Functions.Roster.PageModels
             {
                 using (var dialog = UserDialogs.Instance.Loading(null, null, null, true))
                 {
-                    RefreshToken();
+                    await RefreshToken();
                     IList<UIRosterDetail> data = await availabilityManager.LoadEmployeeData();
 
                     // The new ObservableCollection constructor throws on a null list, which lands
-                    // in the catch, so the null check below never sees null.
+                    // in the catch and opens the error page, so the null check below never sees
+                    // null.
                     UIRosterDetails = new ObservableCollection<UIRosterDetail>(data);
 
 
@@ -221,6 +224,7 @@ namespace WeldeRo.Functions.Roster.PageModels
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                await CoreMethods.PushPageModel<ErrorPageModel>();
             }
 
 

@@ -432,8 +432,8 @@ namespace WeldeRo.Functions.Roster.PageModels
             var departmentPicker = CurrentPage.FindByName<PickerCtrl>("DepartmentPicker");
             if (departmentPicker != null)
             {
-                // The handler is attached on every appearance. If the page appears again, the same
-                // handler is attached again and runs once per attachment.
+                // The handler is removed before it is added, so appearing again attaches it once.
+                departmentPicker.SelectedIndexChanged -= DepartmentSelectedAsync;
                 departmentPicker.SelectedIndexChanged += DepartmentSelectedAsync;
             }
             EditorBoxColor = Color.White;
@@ -452,7 +452,7 @@ namespace WeldeRo.Functions.Roster.PageModels
             // dialog on both the success path and the failure path.
             using (var dialogs = UserDialogs.Instance.Loading())
             {
-                RefreshToken();
+                await RefreshToken();
                 if (await _sendMessageManager.SendNotification(CreateNotificationObject()))
                 {
                     SelectedContactText = AppResources.Notification_Sent_Successfully;
@@ -533,7 +533,8 @@ namespace WeldeRo.Functions.Roster.PageModels
         private async void AddContacts(object obj)
         {
             var action = await Application.Current.MainPage.DisplayActionSheet(AppResources.Send_to, AppResources.Cancel, null, AppResources.All, AppResources.Employee, AppResources.Department);
-            if (!string.IsNullOrEmpty(action))
+            // Cancel leaves the mode and the recipients as they were.
+            if (!string.IsNullOrEmpty(action) && !action.Equals(AppResources.Cancel))
             {
                 // This check runs only when a different mode was already chosen. Switching modes
                 // with recipients still selected asks for confirmation. Declining aborts the
@@ -664,8 +665,8 @@ namespace WeldeRo.Functions.Roster.PageModels
         {
             if (sendMessageDataModel.SelectedItemList?.Count > 0)
             {
-                // If the Cancel button was tapped, the mode string holds the Cancel text, and the
-                // header keeps its previous wording.
+                // A cancelled sheet leaves the mode as it was, so it never holds the Cancel text
+                // here.
                 if (selectedItem != AppResources.Cancel)
                 {
                     SelectedContactText = AppResources.Selected + " " + selectedItem + ":";
@@ -932,7 +933,7 @@ namespace WeldeRo.Functions.Roster.PageModels
         {
             using (var dialogs = UserDialogs.Instance.Loading())
             {
-                RefreshToken();
+                await RefreshToken();
                 sendMessageDataModel.EmployeeList = await _sendMessageManager.GetAllEmployees();
             }
         }
@@ -945,7 +946,7 @@ namespace WeldeRo.Functions.Roster.PageModels
         {
             using (var dialogs = UserDialogs.Instance.Loading())
             {
-                RefreshToken();
+                await RefreshToken();
                 // departments is the same instance as sendMessageDataModel, so the assignment
                 // below updates the bound model directly.
                 var departments = sendMessageDataModel;

@@ -292,13 +292,13 @@ namespace WeldeRo.Functions.Roster.PageModels
             try
             {
                 //Refresh the token prior to API call
-                RefreshToken();
+                await RefreshToken();
                 var date = (SelectedDate.Date).ToString(Constants.DateFormat_MM_DD_YYYY);
 
                 // The date is sent as a formatted string using only the date part. For example, a
                 // selection at 3pm on day 5 of month 7 of year 2024 becomes "07/05/2024" if the
                 // constant is that MM/dd/yyyy pattern.
-                var rosterDetails = (await myTeamManager.LoadAvailability(date, SelectedDepartment)).ToList();
+                var rosterDetails = (await myTeamManager.LoadAvailability(date, SelectedDepartment))?.ToList();
 
                 if (rosterDetails != null)
                 {
@@ -335,6 +335,10 @@ namespace WeldeRo.Functions.Roster.PageModels
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                // A failed load clears the earlier date's or department's roster and opens the
+                // error page, as a null result does.
+                TeamDetails?.Clear();
+                await CoreMethods.PushPageModel<ErrorPageModel>(typeof(ErrorPageModel), false);
             }
         }
 
@@ -347,7 +351,7 @@ namespace WeldeRo.Functions.Roster.PageModels
             try
             {
                 //Refresh the token prior to API call
-                RefreshToken();
+                await RefreshToken();
                 this.Departments = await myTeamManager.GetDepartments();
                 if (Departments != null)
                 {
@@ -372,6 +376,7 @@ namespace WeldeRo.Functions.Roster.PageModels
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                ShowError(AppResources.generic_error_message);
             }
             // Availability loads even when fetching departments failed, so the page always
             // attempts one roster request for today on appearance.
